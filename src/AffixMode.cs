@@ -1,0 +1,9 @@
+/// <summary>
+/// What FileRenamer does with the first match of the affix text.
+/// </summary>
+public enum AffixMode
+{
+    KeepFrom,
+    KeepUntil,
+    Remove
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Case that FileRenamer gives the base name.
+/// </summary>
+public enum CaseMode
+{
+    Title,
+    Upper,
+    Lower
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A sequence whose cursor follows the ISequenceCursor protocol.
+/// </summary>
+interface SeedEnumerable<T>
+{
+    SeedCursor<T> GetEnumerator();
+}
