@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 
@@ -55,9 +57,9 @@ static partial class StringDecryptor
     }
 
     /// <summary>
-    /// Yields Seed once. It is its own cursor, so GetEnumerator hands out this object.
+    /// Yields Seed once. It is its own enumerator, so GetEnumerator hands out this object.
     /// </summary>
-    private sealed class SeedBuffer : SeedEnumerable<int>, SeedCursor<int>
+    private sealed class SeedBuffer : IEnumerable<int>, IEnumerator<int>
     {
         internal int Seed;
 
@@ -68,35 +70,40 @@ static partial class StringDecryptor
             this.state = state;
         }
 
-        public SeedCursor<int> GetEnumerator()
+        public IEnumerator<int> GetEnumerator()
         {
             state = 0;
             return this;
         }
 
-        bool ISequenceCursor.MoveNext()
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public bool MoveNext()
         {
             bool first = state == 0;
             state = -1;
             return first;
         }
 
-        public int Current()
+        public int Current
         {
-            return Seed;
+            get { return Seed; }
         }
 
-        object ISequenceCursor.Current()
+        object IEnumerator.Current
         {
-            return Seed;
+            get { return Seed; }
         }
 
-        void ISequenceCursor.Reset()
+        public void Reset()
         {
             state = 0;
         }
 
-        public void Release()
+        public void Dispose()
         {
             state = -1;
         }

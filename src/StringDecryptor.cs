@@ -233,12 +233,12 @@ static partial class StringDecryptor
                 key ^= seed + 572977206 ^ mask;
                 int step = -920667089 - seed + mask;
                 int mixed = key;
-                SeedCursor<int> cursor = ((SeedEnumerable<int>)new SeedBuffer(seed ^ -1226851420 | mask) { Seed = mixed }).GetEnumerator();
+                IEnumerator<int> cursor = new SeedBuffer(seed ^ -1226851420 | mask) { Seed = mixed }.GetEnumerator();
                 try
                 {
-                    while (((ISequenceCursor)cursor).MoveNext())
+                    while (cursor.MoveNext())
                     {
-                        int value = cursor.Current();
+                        int value = cursor.Current;
                         mixed ^= value - step;
                         step -= mixed + 3 >> 8;
                     }
@@ -248,7 +248,7 @@ static partial class StringDecryptor
                     if (cursor != null)
                     {
                         // Runs even if MoveNext throws.
-                        cursor.Release();
+                        cursor.Dispose();
                     }
                 }
 
