@@ -18,23 +18,17 @@ internal sealed class ErrorMessages
     internal static ResourceManager ResourceManager()
     {
         bool missing = resourceManager == null;
-        ResourceManager result;
         if (missing)
         {
-            result = (resourceManager = new ResourceManager(StringDecryptor.GetString(1198734367), typeof(ErrorMessages).Assembly));
-        }
-        else
-        {
-            result = resourceManager;
+            resourceManager = new ResourceManager(StringDecryptor.GetString(1198734367), typeof(ErrorMessages).Assembly);
         }
 
-        return result;
+        return resourceManager;
     }
 
     internal static CultureInfo Culture()
     {
-        CultureInfo result = culture;
-        return result;
+        return culture;
     }
 
     internal static void Culture(CultureInfo value)
@@ -44,7 +38,6 @@ internal sealed class ErrorMessages
 
     internal static string Message()
     {
-        string message = ErrorMessages.ResourceManager().GetString(StringDecryptor.GetString(1198734442), ErrorMessages.culture);
-        return message;
+        return ErrorMessages.ResourceManager().GetString(StringDecryptor.GetString(1198734442), ErrorMessages.culture);
     }
 }

@@ -19,23 +19,17 @@ internal sealed class ImageResources
     internal static ResourceManager ResourceManager()
     {
         bool missing = resourceManager == null;
-        ResourceManager result;
         if (missing)
         {
-            result = (resourceManager = new ResourceManager(StringDecryptor.GetString(1198731312), typeof(ImageResources).Assembly));
-        }
-        else
-        {
-            result = resourceManager;
+            resourceManager = new ResourceManager(StringDecryptor.GetString(1198731312), typeof(ImageResources).Assembly);
         }
 
-        return result;
+        return resourceManager;
     }
 
     internal static CultureInfo Culture()
     {
-        CultureInfo result = culture;
-        return result;
+        return culture;
     }
 
     internal static void Culture(CultureInfo value)
@@ -45,29 +39,21 @@ internal sealed class ImageResources
 
     internal static Bitmap GetBitmapOne()
     {
-        object resource = ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731275), ImageResources.culture);
-        Bitmap result = (Bitmap)resource;
-        return result;
+        return (Bitmap)ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731275), ImageResources.culture);
     }
 
     internal static Bitmap GetBitmapTwo()
     {
-        object resource = ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731366), ImageResources.culture);
-        Bitmap result = (Bitmap)resource;
-        return result;
+        return (Bitmap)ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731366), ImageResources.culture);
     }
 
     internal static Bitmap GetBitmapThree()
     {
-        object resource = ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731344), ImageResources.culture);
-        Bitmap result = (Bitmap)resource;
-        return result;
+        return (Bitmap)ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731344), ImageResources.culture);
     }
 
     internal static Bitmap GetBitmapFour()
     {
-        object resource = ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731402), ImageResources.culture);
-        Bitmap result = (Bitmap)resource;
-        return result;
+        return (Bitmap)ImageResources.ResourceManager().GetObject(StringDecryptor.GetString(1198731402), ImageResources.culture);
     }
 }

@@ -13,8 +13,7 @@ namespace MultiFileManager.Properties
         {
             get
             {
-                Settings settings = Settings.defaultInstance;
-                return settings;
+                return defaultInstance;
             }
         }
     }
