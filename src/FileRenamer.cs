@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
-using System.Runtime.CompilerServices;
 
 public sealed class FileRenamer : IFileRenamer
 {
@@ -87,14 +84,14 @@ public sealed class FileRenamer : IFileRenamer
         }
 
         // Stays null for an unhandled mode. string.Format writes null as empty.
-        string extension = default(string);
+        string extension = null;
         bool hasExtensionOptions = settings.ExtensionOptions() != null;
         if (hasExtensionOptions)
         {
             bool lowerExtension = settings.ExtensionOptions().Mode() == ExtensionMode.Lower;
             if (lowerExtension)
             {
-                extension = file.Extension.ToLower(System.Globalization.CultureInfo.CurrentCulture);
+                extension = file.Extension.ToLower(CultureInfo.CurrentCulture);
             }
             else
             {
