@@ -17,7 +17,7 @@ public sealed class FileRenamer : IFileRenamer
     {
         string baseName;
         int affixIndex;
-        int endIndex;
+        int matchIndex;
         int affixLength;
         bool fileMissing = file == null;
         if (fileMissing)
@@ -56,13 +56,13 @@ public sealed class FileRenamer : IFileRenamer
                 if (keepUntil)
                 {
                     affixLength = settings.AffixOptions().Affix().Length;
-                    endIndex = baseName.IndexOf(settings.AffixOptions().Affix(), 0, StringComparison.CurrentCultureIgnoreCase);
-                    bool affixFound = endIndex >= 0;
+                    matchIndex = baseName.IndexOf(settings.AffixOptions().Affix(), 0, StringComparison.CurrentCultureIgnoreCase);
+                    bool affixFound = matchIndex >= 0;
                     if (affixFound)
                     {
                         // Keeps the text through the end of the first match. "IMG_0042_beach" with
                         // "0042" cuts at 4 + 4 = 8, giving "IMG_0042".
-                        int cutIndex = endIndex + affixLength;
+                        int cutIndex = matchIndex + affixLength;
                         baseName = baseName.Substring(0, cutIndex);
                     }
                 }
@@ -71,12 +71,12 @@ public sealed class FileRenamer : IFileRenamer
                     bool removeAffix = settings.AffixOptions().AffixMode() == AffixMode.Remove;
                     if (removeAffix)
                     {
-                        endIndex = baseName.IndexOf(settings.AffixOptions().Affix(), 0, StringComparison.CurrentCultureIgnoreCase);
-                        bool affixFound = endIndex >= 0;
+                        matchIndex = baseName.IndexOf(settings.AffixOptions().Affix(), 0, StringComparison.CurrentCultureIgnoreCase);
+                        bool affixFound = matchIndex >= 0;
                         if (affixFound)
                         {
                             // Removes the first occurrence only.
-                            baseName = baseName.Remove(endIndex, settings.AffixOptions().Affix().Length);
+                            baseName = baseName.Remove(matchIndex, settings.AffixOptions().Affix().Length);
                         }
                     }
                 }
