@@ -32,8 +32,7 @@ static partial class AssemblyChecksum
 
         try
         {
-            long checksum;
-            checksum = state.Value();
+            long checksum = state.Value();
             if (checksum == 0L)
             {
                 Assembly executingAssembly = Assembly.GetExecutingAssembly();
